@@ -1,0 +1,46 @@
+/*
+ * Decides whether the container's fallback takes an unregistered service type: the filter must
+ * accept the type and at least one resolver must find an implementation for it.
+ */
+using System.Collections.Immutable;
+using LightInject;
+
+namespace Lantenix.Common.Ioc.LightInject;
+
+public class UnregisterTypeHandler
+{
+    readonly IEnumerable<IUnregisteredTypeResolver> _unregisteredTypeResolvers;
+    readonly Func<Type, bool> _typesToSupport;
+    readonly ServiceContainer _container;
+
+    public UnregisterTypeHandler(ServiceContainer container,
+        IEnumerable<IUnregisteredTypeResolver> unregisteredTypeResolvers, Func<Type, bool> typesToSupport)
+    {
+        _unregisteredTypeResolvers = unregisteredTypeResolvers;
+        _typesToSupport = typesToSupport;
+        _container = container;
+    }
+
+    /// <summary>
+    /// Takes the filter before the resolvers, the reverse of the constructor's order.
+    /// </summary>
+    public static UnregisterTypeHandler Create(ServiceContainer container, Func<Type, bool> typesToSupport,
+        IEnumerable<IUnregisteredTypeResolver> unregisteredTypeResolvers)
+    {
+        return new UnregisterTypeHandler(container, unregisteredTypeResolvers, typesToSupport);
+    }
+
+    public bool Supports(Type serviceType, string s)
+    {
+        // The filter runs first, so resolvers never see rejected types; the service name is
+        // ignored.
+        return _typesToSupport(serviceType) && GetImplementationType(serviceType).Any();
+    }
+
+    IImmutableList<Type> GetImplementationType(Type argServiceType)
+    {
+        // All resolvers are asked and null results are dropped, so an empty list means the type is
+        // unsupported.
+        return _unregisteredTypeResolvers.Select(resolver => resolver.Resolve(argServiceType)).Where(func => func != null).ToImmutableArray();
+    }
+}
