@@ -30,7 +30,7 @@ public class UnregisterTypeHandler
         return new UnregisterTypeHandler(container, unregisteredTypeResolvers, typesToSupport);
     }
 
-    public bool Supports(Type serviceType, string s)
+    public bool Supports(Type serviceType, string serviceName)
     {
         // The filter runs first, so resolvers never see rejected types; the service name is
         // ignored.
@@ -47,10 +47,10 @@ public class UnregisterTypeHandler
             .Select(parameter => request.ServiceFactory.GetInstance(parameter.ParameterType)).ToArray());
     }
 
-    IImmutableList<Type> GetImplementationType(Type argServiceType)
+    IImmutableList<Type> GetImplementationType(Type serviceType)
     {
         // All resolvers are asked and null results are dropped, so an empty list means the type is
         // unsupported.
-        return _unregisteredTypeResolvers.Select(resolver => resolver.Resolve(argServiceType)).Where(func => func != null).ToImmutableArray();
+        return _unregisteredTypeResolvers.Select(resolver => resolver.Resolve(serviceType)).Where(type => type != null).ToImmutableArray();
     }
 }
