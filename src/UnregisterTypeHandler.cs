@@ -34,20 +34,20 @@ public class UnregisterTypeHandler
     {
         // The filter runs first, so resolvers never see rejected types; the service name is
         // ignored.
-        return _typesToSupport(serviceType) && GetImplementationType(serviceType).Any();
+        return _typesToSupport(serviceType) && GetImplementationTypes(serviceType).Any();
     }
 
     public object Handle(ServiceRequest request)
     {
         // The constructor is called here, its dependencies taken from the container: LightInject's
         // Create would register the type and resolve it, landing in this fallback again.
-        var constructor = GetImplementationType(request.ServiceType)[0].GetConstructors()
+        var constructor = GetImplementationTypes(request.ServiceType)[0].GetConstructors()
             .OrderByDescending(candidate => candidate.GetParameters().Length).First();
         return constructor.Invoke(constructor.GetParameters()
             .Select(parameter => request.ServiceFactory.GetInstance(parameter.ParameterType)).ToArray());
     }
 
-    IImmutableList<Type> GetImplementationType(Type serviceType)
+    IImmutableList<Type> GetImplementationTypes(Type serviceType)
     {
         // All resolvers are asked and null results are dropped, so an empty list means the type is
         // unsupported.
